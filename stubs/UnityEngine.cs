@@ -370,8 +370,31 @@ namespace UnityEngine
 	/// <summary>The host's part, not Unity API: runs the player loop.</summary>
 	public static class EngineHost
 	{
-		/// <summary>One frame: Start once on each active script that has not had it, then Update on each.</summary>
-		public static void Frame(float deltaTime)
+		/// <summary>
+		/// Adds an object with a script to the scene as a scene load does: its fields are set by setup
+		/// before it is activated.
+		/// </summary>
+		public static T Spawn<T>(string name, Transform parent = null, Action<T> setup = null) where T : Component, new()
+		{
+			GameObject go = new GameObject();
+			go.name = name;
+			go.SetActive(false);
+			go.transform.SetParent(parent);
+			T script = go.AddComponent<T>();
+			if(setup != null)
+				setup(script);
+			go.SetActive(true);
+			return script;
+		}
+
+		/// <summary>Runs frames: each runs Start once on each active script that has not had it, then Update on each.</summary>
+		public static void Frame(float deltaTime, int count = 1)
+		{
+			for(int i = 0;i < count;i++)
+				RunFrame(deltaTime);
+		}
+
+		static void RunFrame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
 			foreach(MonoBehaviour script in ActiveScripts())
