@@ -37,7 +37,7 @@ namespace UnityEngine
 		{
 			GameObject clone = GameObject.Clone((GameObject)original, null);
 			clone.name = original.name + "(Clone)";
-			clone.Wake();
+			clone.SetActive(((GameObject)original).activeSelf);
 			return clone;
 		}
 	}
@@ -71,9 +71,8 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T c = Attach(new T());
-			c.Send("Awake");
 			if(activeInHierarchy)
-				c.Send("OnEnable");
+				Enable(c);
 			return c;
 		}
 
@@ -92,11 +91,27 @@ namespace UnityEngine
 			return c;
 		}
 
+		/// <summary>Awake runs once, when the script is first enabled, as on an inactive object in Unity.</summary>
+		static void Enable(Component c)
+		{
+			if(!c.awake)
+			{
+				c.awake = true;
+				c.Send("Awake");
+			}
+			c.Send("OnEnable");
+		}
+
 		/// <summary>Sends a message to the scripts of this object and of its active children.</summary>
 		void Broadcast(string message)
 		{
 			foreach(Component c in components.ToArray())
-				c.Send(message);
+			{
+				if(message == "OnEnable")
+					Enable(c);
+				else
+					c.Send(message);
+			}
 			foreach(Transform child in transform.children.ToArray())
 				if(child.gameObject.active)
 					child.gameObject.Broadcast(message);
@@ -149,26 +164,17 @@ namespace UnityEngine
 					}
 				}
 			}
+			go.active = false;
 			foreach(Transform child in original.transform.children)
-				Clone(child.gameObject, go.transform);
-			go.active = original.active;
+				Clone(child.gameObject, go.transform).active = child.gameObject.active;
 			return go;
-		}
-
-		internal void Wake()
-		{
-			foreach(Component c in components.ToArray())
-				c.Send("Awake");
-			foreach(Transform child in transform.children.ToArray())
-				child.gameObject.Wake();
-			if(transform.parent == null && activeInHierarchy)
-				Broadcast("OnEnable");
 		}
 	}
 
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
+		internal bool awake;
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
@@ -371,8 +377,8 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		/// <summary>
-		/// Adds an object with a script to the scene as a scene load does: its fields are set by setup
-		/// before it is activated.
+		/// Adds an object with a script to the scene as a scene load does: setup sets its fields before
+		/// it wakes.
 		/// </summary>
 		public static T Spawn<T>(string name, Transform parent = null, Action<T> setup = null) where T : Component, new()
 		{
