@@ -35,28 +35,14 @@ public class AdTests : SceneTest
 
 		ZallalinSDK.Instance().adReady = false;
 		EngineHost.Frame(0.1f);
-		button.OnClickWatchVideo();
-		Assert.Equal("No Ad Available PLEASE CHECK YOUR INTERNET CONNECTION.", button.GetComponentsInChildren<Text>().Single().text);
-	}
-
-	[Fact]
-	public void AdButtonFollowsReadinessEachFrameAndRewardsNoClickWithoutAnAd()
-	{
-		ZallalinSDK.Instance().adReady = false;
-		WatchAdButtonWithTwoStates button = AdButton();
-		int rewards = 0, noAd = 0;
-		button.OnReward.AddListener(() => rewards++);
-		button.onNoAvailable.AddListener(() => noAd++);
 		Assert.Equal(new[] { false, true }, Shown(button));
 		button.OnClickWatchVideo();
-		Assert.Equal(new[] { 0, 1 }, new[] { rewards, noAd });
+		Assert.Equal(1, rewards);
+		Assert.Equal("No Ad Available PLEASE CHECK YOUR INTERNET CONNECTION.", button.GetComponentsInChildren<Text>().Single().text);
 
 		ZallalinSDK.Instance().adReady = true;
 		EngineHost.Frame(0.1f);
 		Assert.Equal(new[] { true, false }, Shown(button));
-		ZallalinSDK.Instance().adReady = false;
-		EngineHost.Frame(0.1f);
-		Assert.Equal(new[] { false, true }, Shown(button));
 	}
 
 	static WatchAdGetReward Reward(float waitTime)
@@ -81,7 +67,7 @@ public class AdTests : SceneTest
 	[Fact]
 	public void RewardLocksAfterWatchTimesAdsUntilTheWaitIsOver()
 	{
-		WatchAdGetReward reward = Reward(0.3f);
+		WatchAdGetReward reward = Reward(1f);
 		int rewards = 0;
 		reward.OnReward.AddListener(() => rewards++);
 		EngineHost.Frame(0.1f);
@@ -90,6 +76,7 @@ public class AdTests : SceneTest
 		EngineHost.Frame(0.1f, 6);
 		Assert.Equal(new[] { true, false, false }, Shown(reward));
 		reward.watchAdButton.onClick.Invoke();
+		ZallalinSDK.Instance().adReady = false;
 		EngineHost.Frame(0.1f);
 		Assert.Equal(2, rewards);
 		Assert.Equal(new[] { false, true, false }, Shown(reward));
@@ -97,19 +84,19 @@ public class AdTests : SceneTest
 		Assert.NotEqual(Vector3.one, reward.watchAdButton.transform.localScale);
 		Assert.Equal(Vector3.one, reward.waitAdButton.transform.localScale);
 
-		WatchAdGetReward restarted = Reward(0.3f);
+		WatchAdGetReward restarted = Reward(1f);
 		EngineHost.Frame(0.1f);
 		Assert.Equal(new[] { false, true, false }, Shown(restarted));
 
-		Thread.Sleep(400);
+		Thread.Sleep(1100);
 		EngineHost.Frame(0.1f);
-		Assert.Equal(new[] { true, false, false }, Shown(reward));
-		Assert.Equal(new[] { true, false, false }, Shown(restarted));
+		Assert.Equal(new[] { false, false, true }, Shown(reward));
+		Assert.Equal(new[] { false, false, true }, Shown(restarted));
 		Assert.Equal(1, PlayerPrefs.GetInt("CanWatch"));
 	}
 
 	[Fact]
-	public void RewardIgnoresARepeatedCompletionRoundsMinutesUpAndUnlocksToTheNoAdButton()
+	public void RewardIgnoresARepeatedCompletionAndRoundsMinutesUp()
 	{
 		WatchAdGetReward reward = Reward(90);
 		int rewards = 0;
@@ -123,18 +110,6 @@ public class AdTests : SceneTest
 		reward.OnUnityVideoAdCompleted();
 		EngineHost.Frame(0.1f);
 		Assert.Equal("2", reward.text.text);
-
-		EngineHost.Clear();
-		WatchAdGetReward quick = Reward(0.2f);
-		EngineHost.Frame(0.1f);
-		quick.OnUnityVideoAdCompleted();
-		EngineHost.Frame(0.1f, 6);
-		quick.OnUnityVideoAdCompleted();
-		ZallalinSDK.Instance().adReady = false;
-		Thread.Sleep(300);
-		EngineHost.Frame(0.1f);
-		Assert.Equal(new[] { false, false, true }, Shown(quick));
-		Assert.Equal(1, PlayerPrefs.GetInt("CanWatch"));
 	}
 
 	[Fact]

@@ -36,9 +36,10 @@ public class UiTests : SceneTest
 			for(int i = 0;i < start.Length;i++)
 			{
 				Assert.Equal(15f, radio.bars[i].sizeDelta.x);
+				if(frame < 100)
+					continue;
 				high[i] = Math.Max(high[i], radio.bars[i].sizeDelta.y);
-				if(frame >= 100)
-					low[i] = Math.Min(low[i], radio.bars[i].sizeDelta.y);
+				low[i] = Math.Min(low[i], radio.bars[i].sizeDelta.y);
 			}
 		}
 		for(int i = 0;i < start.Length;i++)
