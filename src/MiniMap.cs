@@ -106,8 +106,7 @@ public class MiniMap : MonoBehaviour {
 		{
 			if(points[i] == miniPoint)
 			{
-				// Destroying the Image component leaves its GameObject in place.
-				Destroy(points[i].inMiniMapUI);
+				Destroy(points[i].inMiniMapUI.gameObject);
 				// Removing while indexing forward skips the next element; duplicates are prevented
 				// by AddPoint.
 				points.RemoveAt(i);
@@ -127,7 +126,8 @@ public class MiniMap : MonoBehaviour {
 		newMini.transform.SetParent(map);
 		miniMapKuai.inMiniMapUI.rectTransform.sizeDelta = miniMapKuai.size;
 		newMini.transform.localScale = Vector3.one;
-		newMini.transform.localPosition = new Vector3(miniMapKuai.transform.position.x,miniMapKuai.transform.position.z);
+		// Placed as FreashPoints places icons, so tiles and icons line up.
+		newMini.transform.localPosition = new Vector3(centeroffset.x+miniMapKuai.transform.position.x*scale,centeroffset.y+miniMapKuai.transform.position.z*scale);
 		miniMapKuai.inMiniMapUI.rectTransform.anchoredPosition += miniMapKuai.offset;
 		newMini.transform.localEulerAngles = new Vector3(0,0,-miniMapKuai.transform.eulerAngles.y);
 		// First sibling draws the tile under every icon already on the map.

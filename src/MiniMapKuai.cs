@@ -23,7 +23,7 @@ public class MiniMapKuai : MonoBehaviour {
 
 	void OnDisable()
 	{
-		if(MiniMap.single != null)
+		if(MiniMap.single != null && inMiniMapUI != null)
 		{
 			// Removes the tile image without MiniMap's help; a later re-enable does not recreate
 			// it.

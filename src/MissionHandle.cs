@@ -84,9 +84,10 @@ public class MissionHandle : MonoBehaviour {
 			GameObject obj = Instantiate(Resources.Load(loadPath+string.Empty+nodesSave[i].name)) as GameObject;
 			obj.transform.position = nodesSave[i].position;
 			obj.transform.eulerAngles = nodesSave[i].angle;
-			obj.transform.localScale = nodesSave[i].scale;
 			obj.GetComponent<MissionNode>().type = nodesSave[i].type;
 			obj.transform.parent = transform;
+			// Set after re-parenting, which keeps world scale, so the saved local scale stays as saved.
+			obj.transform.localScale = nodesSave[i].scale;
 			obj.GetComponent<MissionNode>().missionHandle = this;
 			obj.GetComponent<MissionNode>().isDown = nodesSave[i].bol;
 			obj.name = nodesSave[i].name;

@@ -89,6 +89,8 @@ public class MiniMapTests : SceneTest
 	public void TileIsPlacedOnceUnderTheIconsAndRemovedWhenDisabled()
 	{
 		MiniMap miniMap = Map();
+		miniMap.scale = 2f;
+		miniMap.centeroffset = new Vector2(5, 0);
 		Point(0, 0);
 		Sprite sprite = new Sprite();
 		Color red = new Color(1, 0, 0);
@@ -105,7 +107,7 @@ public class MiniMapTests : SceneTest
 
 		tile.transform.position = Vector3.zero;
 		EngineHost.Frame(0.1f);
-		Assert.Equal(new Vector2(35, 45), image.rectTransform.anchoredPosition);
+		Assert.Equal(new Vector2(70, 85), image.rectTransform.anchoredPosition);
 
 		tile.gameObject.SetActive(false);
 		Assert.DoesNotContain(image, miniMap.map.GetComponentsInChildren<Image>());
