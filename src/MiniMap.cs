@@ -46,9 +46,9 @@ public class MiniMap : MonoBehaviour {
 	RectTransform rectTransform;
 	// Update is called once per frame
 	void Update () {
-		FreashPoints();
+		RefreshPoints();
 	}
-	void FreashPoints()
+	void RefreshPoints()
 	{
 		for(int i = 0;i < points.Count;i++)
 		{
@@ -126,7 +126,7 @@ public class MiniMap : MonoBehaviour {
 		newMini.transform.SetParent(map);
 		miniMapKuai.inMiniMapUI.rectTransform.sizeDelta = miniMapKuai.size;
 		newMini.transform.localScale = Vector3.one;
-		// Placed as FreashPoints places icons, so tiles and icons line up.
+		// Placed as RefreshPoints places icons, so tiles and icons line up.
 		newMini.transform.localPosition = new Vector3(centeroffset.x+miniMapKuai.transform.position.x*scale,centeroffset.y+miniMapKuai.transform.position.z*scale);
 		miniMapKuai.inMiniMapUI.rectTransform.anchoredPosition += miniMapKuai.offset;
 		newMini.transform.localEulerAngles = new Vector3(0,0,-miniMapKuai.transform.eulerAngles.y);
