@@ -81,7 +81,7 @@ public class MissionHandle : MonoBehaviour {
 		for(int i = 0;i < nodesSave.Count;i++)
 		{
 			// Prefabs are looked up by node name under loadPath inside a Resources folder.
-			GameObject obj = Instantiate(Resources.Load(loadPath+string.Empty+nodesSave[i].name)) as GameObject;
+			GameObject obj = Instantiate(Resources.Load(loadPath+nodesSave[i].name)) as GameObject;
 			obj.transform.position = nodesSave[i].position;
 			obj.transform.eulerAngles = nodesSave[i].angle;
 			obj.GetComponent<MissionNode>().type = nodesSave[i].type;

@@ -91,7 +91,7 @@ public class WatchAdGetReward : ZallalinComponent {
         if (wait) {
             // t is the seconds left. For example, 90 s gives Ceil(1.5) = 2 minutes shown, and 0.5
             // s still shows 1.
-            float t = (float)((lastTime) - (DateTime.Now.Ticks / (double)TimeSpan.TicksPerSecond));
+            float t = (float)(lastTime - DateTime.Now.Ticks / (double)TimeSpan.TicksPerSecond);
             int minus = (int)Mathf.Ceil(t / 60);
             text.text = "" + minus;
             if (t <= 0) {
