@@ -92,8 +92,8 @@ public class WatchAdGetReward : ZallalinComponent {
             // t is the seconds left. For example, 90 s gives Ceil(1.5) = 2 minutes shown, and 0.5
             // s still shows 1.
             float t = (float)(lastTime - DateTime.Now.Ticks / (double)TimeSpan.TicksPerSecond);
-            int minus = (int)Mathf.Ceil(t / 60);
-            text.text = "" + minus;
+            int minutes = (int)Mathf.Ceil(t / 60);
+            text.text = "" + minutes;
             if (t <= 0) {
                 wait = false;
                 PlayerPrefs.SetInt("CanWatch", 1);
