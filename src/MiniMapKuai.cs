@@ -5,7 +5,7 @@ public class MiniMapKuai : MonoBehaviour {
 	public Image inMiniMapUI;
 	public Sprite mapSprite;
 	public Vector2 size = new Vector2(130,130);
-	public Vector2 offset = new Vector2(0,0);
+	public Vector2 offset = Vector2.zero;
 	public Color uiColor = Color.white;
 	// Use this for initialization
 	void Start () {
